@@ -5,7 +5,7 @@ using System.Linq;
 
 // Audio의 Key 항목
 public enum AudioKey {
-    Select, Next
+    Select, Next, Foot_Grass, Foot_Ground, NumLockBtnClick, LockerOpen
 }
 // Audio 필드 정렬을 위한 Class
 // FirstOrDefault로 사용할 수 있도록 key와 매칭 되는 audioClip을 인스펙터에서 관리하기 위함

@@ -18,7 +18,7 @@ public static class Extension
     /// <summary>
     /// Returns degrees in [0, 360). For example, (0,-1) gives -90, which becomes 270.
     /// </summary>
-    public static float GetAngle(Vector3 vStart, Vector3 vEnd)
+    public static float GetAngle(this Vector3 vStart, Vector3 vEnd)
     {
         Vector3 v = vEnd - vStart;
 

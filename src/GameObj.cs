@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -6,6 +7,9 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class GameObj : MonoBehaviour,ISaveAndLoad
 {
+    // 깨어난 GameObj를 key로 찾기 위한 목록 (가방 불러오기에 사용)
+    public static readonly Dictionary<string, GameObj> keyObjects = new Dictionary<string, GameObj>();
+
     public MapName mapName;
     public GameObjectName objectName;
     public Sprite objImage;
@@ -13,6 +17,8 @@ public class GameObj : MonoBehaviour,ISaveAndLoad
     [HideInInspector]public string key;
     public AudioSource audioSource;
     public AudioClip DefaultClip;
+    // ChangeDialogueSentences(num)가 보여줄 대사
+    public Dialogue[] dialogues;
     protected bool soundalbe = true;
     public virtual void Awake() {
         Singleton<SaveMgr>.Instance.Save += Save;
@@ -20,6 +26,7 @@ public class GameObj : MonoBehaviour,ISaveAndLoad
         // Save key joins map, object type and object name, so objects need distinct names to keep
         // separate saves.
         key = mapName.ToString() + objectName.ToString() + transform.name;
+        keyObjects[key] = this;
         // With no audio source, soundalbe turns false so that subclasses can skip sounds.
         if (audioSource == null) {
             soundalbe = false;
@@ -37,6 +44,11 @@ public class GameObj : MonoBehaviour,ISaveAndLoad
     }
 
     public void ChangeDialogueSentences(int num) {
+        // An object without line num shows nothing.
+        if (dialogues == null || num >= dialogues.Length) {
+            return;
+        }
+        UIMgr.Instance.OpenDialogue(dialogues[num]);
     }
 
     public virtual void CollisionEnter() {

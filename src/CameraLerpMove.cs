@@ -1,0 +1,28 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Moves the camera smoothly to target over duration seconds (real time, so it also runs while
+/// the game is held). The camera's z stays.
+/// </summary>
+public class CameraLerpMove : MonoBehaviour
+{
+    public Transform target;
+    public float duration;
+
+    public IEnumerator Movie()
+    {
+        Vector3 start = transform.position;
+        Vector3 end = target.position;
+        end.z = start.z;
+
+        float time = 0;
+        while (time < duration)
+        {
+            time += Time.unscaledDeltaTime;
+            transform.position = Vector3.Lerp(start, end, time / duration);
+            yield return null;
+        }
+        transform.position = end;
+    }
+}

@@ -1,0 +1,101 @@
+// Stand-in for Unity's UI (UnityEngine.UI), EventSystems and Events. Not the real engine: nothing is
+// drawn; the components keep their state and EngineHost sends the pointer events.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public class UnityEvent
+    {
+        private readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction a) => listeners.Add(a);
+        public void RemoveListener(UnityAction a) => listeners.Remove(a);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+
+    public class BaseEventData { }
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+    /// <summary>Calls the callbacks of its entries (wired as the inspector would) for the pointer events it gets.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    {
+        public class TriggerEvent : UnityEngine.Events.UnityEvent { }
+        public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+        private void Execute(EventTriggerType id) { foreach (Entry e in triggers.ToArray()) if (e.eventID == id) e.callback.Invoke(); }
+        public virtual void OnPointerDown(PointerEventData eventData) => Execute(EventTriggerType.PointerDown);
+        public virtual void OnPointerUp(PointerEventData eventData) => Execute(EventTriggerType.PointerUp);
+        public virtual void OnPointerClick(PointerEventData eventData) => Execute(EventTriggerType.PointerClick);
+    }
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+        public PointerEventData(EventSystem eventSystem) { }
+        public Vector2 position;
+        public InputButton button;
+        public GameObject pointerPress;
+    }
+
+    /// <summary>Always there; whether the pointer is over UI is what EngineHost says for the frame.</summary>
+    public class EventSystem
+    {
+        public static EventSystem current { get; } = new EventSystem();
+        internal static bool pointerOverUI;
+        public bool IsPointerOverGameObject() => pointerOverUI;
+        public bool IsPointerOverGameObject(int pointerId) => pointerOverUI;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+    using UnityEngine.EventSystems;
+
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public bool preserveAspect;
+        public float fillAmount = 1f;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = string.Empty;
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public void OnPointerClick(PointerEventData eventData) { if (interactable) onClick.Invoke(); }
+    }
+
+    /// <summary>Typing is setting text (EngineHost.Type does it as a player would).</summary>
+    public class InputField : Selectable
+    {
+        public string text = string.Empty;
+        public bool isFocused { get; private set; }
+        public void ActivateInputField() => isFocused = true;
+        public void DeactivateInputField() => isFocused = false;
+    }
+}
