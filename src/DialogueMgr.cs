@@ -40,14 +40,15 @@ public class DialogueMgr : MonoBehaviour {
             // A normal line cuts off whatever is typing, including a queued array, and starts
             // over.
             StopAllCoroutines();
+            isRun = false;
             StartCoroutine(SentenceAnim(sentence));
         }
     }
 
     public void EndDialogue() {
-        // Stopping every coroutine here also stops a close-up line before it can clear isRun,
-        // which would block later close-up lines.
+        // Stopping every coroutine here also stops a close-up line, so isRun is cleared with it.
         StopAllCoroutines();
+        isRun = false;
         nameText.text = string.Empty;
         DialogueText.text = string.Empty;
         openCloseAnim.SetBool("IsOpen", false);

@@ -17,14 +17,14 @@ public class Locker : LockableObj
 
     public override void Load()
     {
-        // Unlike the base class, missing keys read as false. A locker with no save therefore loads
-        // unlocked and empty.
-        isLock = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool(key + "IsLock");
-        gettable = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool(key + "Gettable");
+        // As in the base class, a locker with no save keeps its inspector values.
+        base.Load();
+        gettable = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool(key + "Gettable", gettable);
     }
 
     public override void CollisionEnter()
     {
+        base.CollisionEnter();
         if(isLock == false)
         {
             lockerAudioSource.Play();
