@@ -13,7 +13,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> pendingDestroy = new List<Object>();
-        internal static readonly List<(Object obj, float at)> timedDestroy = new List<(Object, float)>();
         /// <summary>While the host builds a scene, Awake waits until the scene is complete, as in a loaded scene.</summary>
         internal static List<Component> deferred;
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
@@ -89,8 +88,6 @@ namespace UnityEngine
                 if (c is Behaviour b && b.enabled) Send(c, "OnDisable");
             }
         }
-
-        internal static void DestroyLater(Object obj, float seconds) => timedDestroy.Add((obj, Time.time + seconds));
 
         internal static void DestroyNow(Object obj)
         {
@@ -174,14 +171,13 @@ namespace UnityEngine
 
         /// <summary>Copies an object with its children and components; references inside the copied
         /// hierarchy point at the copies, as Unity's Instantiate does.</summary>
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             GameObject source = original is GameObject g ? g : ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             List<Component> outer = deferred;
             deferred = new List<Component>();
-            GameObject copy = CopyTree(source, map);
-            if (parent != null) copy.transform.SetParent(parent, false);
+            CopyTree(source, map);
             foreach (var pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             List<Component> woken = deferred;

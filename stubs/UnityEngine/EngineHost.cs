@@ -66,7 +66,6 @@ namespace UnityEngine
             Engine.objects.Clear();
             Engine.coroutines.Clear();
             Engine.pendingDestroy.Clear();
-            Engine.timedDestroy.Clear();
             Engine.deferred = null;
             contacts.Clear();
             nextFrame.Clear();
@@ -101,7 +100,6 @@ namespace UnityEngine
         public static void Frame(float seconds = -1)
         {
             float dt = seconds < 0 ? frameTime : seconds;
-            Time.frameCount++;
             Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
@@ -124,11 +122,6 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Engine.Live()) if (b.started && b.isActiveAndEnabled) Engine.Send(b, "LateUpdate");
             Engine.ResumeCoroutines(true);
 
-            foreach ((Object obj, float at) in Engine.timedDestroy.Where(t => t.at <= Time.time).ToList())
-            {
-                Engine.timedDestroy.Remove((obj, at));
-                Engine.DestroyNow(obj);
-            }
             foreach (Object o in Engine.pendingDestroy.ToList()) Engine.DestroyNow(o);
             Engine.pendingDestroy.Clear();
 
@@ -261,7 +254,7 @@ namespace UnityEngine
             {
                 List<Component> handlers = t.gameObject.components.Where(c => c is T && c is Behaviour b && b.isActiveAndEnabled).ToList();
                 if (!t.gameObject.activeInHierarchy || handlers.Count == 0) continue;
-                var data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = t.gameObject };
+                var data = new PointerEventData(EventSystem.current);
                 foreach (Component c in handlers)
                 {
                     try { send((T)(object)c, data); }
@@ -289,7 +282,6 @@ namespace UnityEngine
 
         /// <summary>A key goes down in the coming frame.</summary>
         public static void Key(KeyCode key) => Input.keysDown.Add(key);
-        public static void HoldKey(KeyCode key, bool held) { if (held) Input.keysHeld.Add(key); else Input.keysHeld.Remove(key); }
         /// <summary>An input axis ("Horizontal", "Vertical") holds this value until changed.</summary>
         public static void Axis(string name, float value) => Input.axes[name] = value;
         public static void Acceleration(Vector3 value) => Input.acceleration = value;

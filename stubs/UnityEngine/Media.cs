@@ -15,7 +15,6 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public int sortingOrder;
-        public bool flipX;
     }
 
     public class AudioClip : Object
@@ -36,17 +35,14 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop, mute, playOnAwake;
+        public bool loop;
         public int playCount;
         private bool playing;
         private float startedAt;
 
         public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.unscaledTime - startedAt < clip.length);
         public void Play() { if (clip == null) return; playing = true; startedAt = Time.unscaledTime; playCount++; }
-        public void PlayOneShot(AudioClip c) { clip = c; Play(); }
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        private void Awake() { if (playOnAwake) Play(); }
     }
 
     public class AudioListener : Behaviour
@@ -67,8 +63,5 @@ namespace UnityEngine
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetFloat(string name, float v) => parameters[name] = v;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int v) => parameters[name] = v;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-        public void Play(string state) => triggers.Add(state);
     }
 }

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -17,7 +16,6 @@ namespace UnityEngine
         private static int lastId;
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public int GetInstanceID() => id;
 
         private static bool IsNull(Object o) => o is null || o.destroyed;
         public static bool operator ==(Object a, Object b)
@@ -31,13 +29,11 @@ namespace UnityEngine
         public override int GetHashCode() => id;
         public override string ToString() => name;
 
-        /// <summary>Destroyed at the end of this frame (or after t seconds), as Unity does.</summary>
-        public static void Destroy(Object obj, float t = 0f)
+        /// <summary>Destroyed at the end of this frame, as Unity does.</summary>
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj)) return;
-            if (t > 0f) Engine.DestroyLater(obj, t); else Engine.pendingDestroy.Add(obj);
+            if (!IsNull(obj)) Engine.pendingDestroy.Add(obj);
         }
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type)
@@ -52,15 +48,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Engine.Clone(original, null);
-            Transform t = copy is GameObject g ? g.transform : ((Component)(Object)copy).transform;
-            t.position = position; t.rotation = rotation;
-            return copy;
-        }
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
     }
 
     public sealed class GameObject : Object
@@ -68,7 +56,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         private bool active = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -83,7 +70,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && active && (transform?.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -118,12 +104,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-        public T[] GetComponentsInChildren<T>() => Engine.Below(this).Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
-
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == name);
-        public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 
     public class Component : Object
@@ -136,12 +116,9 @@ namespace UnityEngine
         public Transform transform => owner?.transform;
         public override string name { get => owner?.name; set { if (owner != null) owner.name = value; } }
         public string tag { get => owner.tag; set => owner.tag = value; }
-        public bool CompareTag(string t) => owner.tag == t;
         public T GetComponent<T>() => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
     }
 
     public class Behaviour : Component
@@ -173,14 +150,6 @@ namespace UnityEngine
             }
             return Engine.StartCoroutine(this, routine);
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = Engine.FindMessage(GetType(), methodName);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-        public void StopCoroutine(IEnumerator routine) => Engine.coroutines.Where(c => c.owner == this && c.routine == routine).ToList().ForEach(c => c.stopped = true);
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
-        public static void print(object message) => Debug.Log(message);
     }
 }

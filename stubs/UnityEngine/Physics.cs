@@ -25,7 +25,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector2 HalfSize
         {
             get { Vector3 s = transform.lossyScale; return new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) / 2f; }
@@ -49,7 +49,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
@@ -62,8 +61,8 @@ namespace UnityEngine
         {
             Collider2D hit = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>())
                 .Where(c => c.Live && c.OverlapPoint(origin))
-                .OrderBy(c => c.transform.position.z).ThenByDescending(c => c.GetInstanceID()).FirstOrDefault();
-            return new RaycastHit2D { collider = hit, point = origin };
+                .OrderBy(c => c.transform.position.z).ThenByDescending(c => c.id).FirstOrDefault();
+            return new RaycastHit2D { collider = hit };
         }
     }
 }

@@ -18,33 +18,29 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static int frameCount { get; internal set; }
         public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; scale = 1f; }
+        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; scale = 1f; }
     }
 
-    public enum KeyCode { None, Space, Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, A, D, S, W }
+    public enum KeyCode { None, UpArrow, DownArrow, LeftArrow, RightArrow }
 
     /// <summary>What EngineHost sets for the coming frame; "down" and "up" last that one frame.</summary>
     public static class Input
     {
         internal static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration { get; internal set; }
         public static bool GetMouseButton(int b) => held[b];
         public static bool GetMouseButtonDown(int b) => down[b];
         public static bool GetMouseButtonUp(int b) => up[b];
-        public static bool GetKey(KeyCode k) => keysHeld.Contains(k);
         public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k);
         public static bool anyKeyDown => keysDown.Count > 0 || down.Any(d => d);
-        public static bool anyKey => keysHeld.Count > 0 || held.Any(d => d);
         public static float GetAxisRaw(string axis) => axes.TryGetValue(axis, out float v) ? v : 0f;
         public static float GetAxis(string axis) => GetAxisRaw(axis);
         internal static void EndFrame() { Array.Clear(down); Array.Clear(up); keysDown.Clear(); }
-        internal static void Reset() { EndFrame(); Array.Clear(held); keysHeld.Clear(); axes.Clear(); mousePosition = Vector3.zero; acceleration = Vector3.zero; }
+        internal static void Reset() { EndFrame(); Array.Clear(held); axes.Clear(); mousePosition = Vector3.zero; acceleration = Vector3.zero; }
     }
 
     public static class Debug
@@ -54,7 +50,6 @@ namespace UnityEngine
         public static bool echo;
         private static void Write(string s) { lines.Add(s); if (echo) Console.WriteLine(s); }
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Write("Warning: " + message);
         public static void LogError(object message) => Write("Error: " + message);
         public static void LogException(Exception e) => Write("Exception: " + e);
     }
@@ -68,11 +63,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
-        public static Camera main => (Camera)Object.FindObjectOfType(typeof(Camera));
         /// <summary>Screen points are world points in this stand-in.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-        public Vector3 WorldToScreenPoint(Vector3 p) => p;
     }
 
     /// <summary>Kept in memory and written to PlayerPrefs.json in EngineHost.PrefsFolder on Save
@@ -149,5 +141,4 @@ namespace UnityEngine
         public TextAreaAttribute() { }
         public TextAreaAttribute(int minLines, int maxLines) { }
     }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 }

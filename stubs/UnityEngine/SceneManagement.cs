@@ -11,7 +11,6 @@ namespace UnityEngine
         internal System.Action finish;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation = true;
         internal void Tick()
         {
             if (isDone) return;
@@ -29,8 +28,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { string n = name; return SceneManager.loaded.Any(s => s.name == n); } }
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
@@ -41,10 +38,8 @@ namespace UnityEngine.SceneManagement
         private static Scene Make(string name) => new Scene { name = name, buildIndex = EngineHost.buildScenes.IndexOf(name) };
         private static string NameOf(int index) => index >= 0 && index < EngineHost.buildScenes.Count ? EngineHost.buildScenes[index] : "Scene" + index;
 
-        public static int sceneCount => loaded.Count;
         public static Scene GetActiveScene() => loaded.FirstOrDefault();
-        public static Scene GetSceneAt(int i) => loaded[i];
-        [System.Obsolete("Use SceneManager.sceneCount and SceneManager.GetSceneAt")]
+        [System.Obsolete("Use SceneManager.GetActiveScene")]
         public static Scene[] GetAllScenes() => loaded.ToArray();
 
         public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single)

@@ -23,8 +23,6 @@ namespace UnityEngine
             set => localPosition = parentTransform == null ? value : value - parentTransform.position;
         }
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale
         {
             get
@@ -49,8 +47,6 @@ namespace UnityEngine
             else if (!wasActive && gameObject.activeInHierarchy) Engine.Activate(gameObject);
         }
 
-        public void Translate(Vector3 d) => position += d;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 euler) => localRotation = Quaternion.Euler(localRotation.eulerAngles + euler);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
@@ -63,11 +59,7 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector2 sizeDelta = new Vector2(100, 100);
-    }
+    public class RectTransform : Transform { }
 
     public static class RectTransformUtility
     {

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction a) => listeners.Add(a);
-        public void RemoveListener(UnityAction a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 }
@@ -38,11 +36,7 @@ namespace UnityEngine.EventSystems
     }
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) { }
-        public Vector2 position;
-        public InputButton button;
-        public GameObject pointerPress;
     }
 
     /// <summary>Always there; whether the pointer is over UI is what EngineHost says for the frame.</summary>
@@ -51,7 +45,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; } = new EventSystem();
         internal static bool pointerOverUI;
         public bool IsPointerOverGameObject() => pointerOverUI;
-        public bool IsPointerOverGameObject(int pointerId) => pointerOverUI;
     }
 }
 
@@ -63,14 +56,12 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
         public bool preserveAspect;
-        public float fillAmount = 1f;
     }
 
     public class Text : Graphic
@@ -96,6 +87,5 @@ namespace UnityEngine.UI
         public string text = string.Empty;
         public bool isFocused { get; private set; }
         public void ActivateInputField() => isFocused = true;
-        public void DeactivateInputField() => isFocused = false;
     }
 }
