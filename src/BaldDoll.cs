@@ -65,7 +65,7 @@ public class BaldDoll : MonoBehaviour
             // The dialogue only plays while the doll is still bald.
             if (gObj.transform.name == "Doll" && !Singleton<CloseUpSceneMgr>.Instance.baldDollInputHair)
             {
-                dialogueMgr.StartDialogue(dialogue);
+                dialogueMgr.StartDialogue(dialogue, true);
             }
         }
     }

@@ -20,7 +20,7 @@ public class Beaker : MonoBehaviour
         dialogue = new Dialogue(string.Empty, Singleton<MultiLanguageSupporter>.Instance.GetText("실험실,비커"));
         rotLock.UnlockEvent += Unlock;
 
-        // Like the pill, it is hidden only while it is in the bag.
+        // Like the pill, it is hidden once it has been taken.
         if (Singleton<Player>.Instance.bag.ExistItem(Singleton<CloseUpSceneMgr>.Instance.spoide))
         {
             spoide.SetActive(false);

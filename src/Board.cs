@@ -73,12 +73,12 @@ public class Board : MonoBehaviour
                 }
                 if (gObj.transform.name == "BoardCollider")
                 {
-                    dialogueMgr.StartDialogue(dialogue);
+                    dialogueMgr.StartDialogue(dialogue, true);
                     return;
                 }
                 else if (gObj.transform.name == "StickCollider")
                 {
-                    dialogueMgr.StartDialogue(stickDialogue);
+                    dialogueMgr.StartDialogue(stickDialogue, true);
                     return;
                 }
             }

@@ -80,7 +80,7 @@ public class BookShelf : MonoBehaviour
             {
                 if (!Singleton<Player>.Instance.bag.UsedItem(Singleton<CloseUpSceneMgr>.Instance.windowBoxPart))
                 {
-                    dialogueMgr.StartDialogue(dialogue);
+                    dialogueMgr.StartDialogue(dialogue, true);
                 }
                 else
                 {

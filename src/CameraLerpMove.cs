@@ -9,9 +9,12 @@ public class CameraLerpMove : MonoBehaviour
 {
     public Transform target;
     public float duration;
+    // CameraMove stops following the player while this is true.
+    public bool IsPlaying { get; private set; }
 
     public IEnumerator Movie()
     {
+        IsPlaying = true;
         Vector3 start = transform.position;
         Vector3 end = target.position;
         end.z = start.z;
@@ -24,5 +27,6 @@ public class CameraLerpMove : MonoBehaviour
             yield return null;
         }
         transform.position = end;
+        IsPlaying = false;
     }
 }

@@ -33,6 +33,12 @@ public class CameraMove : Singleton<CameraMove>, ISaveAndLoad
 
     private void LateUpdate()
     {
+        // 카메라 연출(CameraLerpMove.Movie) 중에는 비켜 있다가 끝나면 다시 따라감
+        CameraLerpMove movie = GetComponent<CameraLerpMove>();
+        if (movie != null && movie.IsPlaying)
+        {
+            return;
+        }
         Vector3 position = Singleton<Player>.Instance.transform.position;
         if (limited)
         {

@@ -56,7 +56,7 @@ public class Chalk : MonoBehaviour
                 {
                     return;
                 }
-                dialogueMgr.StartDialogue(dialogue);
+                dialogueMgr.StartDialogue(dialogue, true);
             }
             // mouse Pos
             Vector2 mousePos = cam.ScreenToWorldPoint(Input.mousePosition);

@@ -23,8 +23,7 @@ public class CircleQuiz : MonoBehaviour
 
     private void Start()
     {
-        // Checks only whether the pill is in the bag, so once it has been used the pill shows
-        // again.
+        // The pill stays hidden once taken, also after it has been used.
         if(Singleton<Player>.Instance.bag.ExistItem(Singleton<CloseUpSceneMgr>.Instance.pill))
         {
             item.SetActive(false);

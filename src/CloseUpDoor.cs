@@ -100,7 +100,7 @@ public class CloseUpDoor : MonoBehaviour
             {
                 if (!Singleton<CloseUpSceneMgr>.Instance.closeUpDoorInputDial)
                 {
-                    dialogueMgr.StartDialogue(dialogue);
+                    dialogueMgr.StartDialogue(dialogue, true);
                 }
                 else
                 {

@@ -398,7 +398,8 @@ public class CloseUpSceneMgr : Singleton<CloseUpSceneMgr>, ISaveAndLoad
     /// </summary>
     public bool RightEyeExist()
     {
-        // This only checks whether the eye item is in the bag. Nothing else changes.
+        // This only checks whether the eye item has been taken (in the bag or used). Nothing else
+        // changes.
         return Singleton<Player>.Instance.bag.ExistItem(eye);
     }
 

@@ -40,8 +40,8 @@ public class Drum : MonoBehaviour, ISaveAndLoad
         isCut = true;
         drumAudioSource.Play();
         drumAnimator.SetTrigger("CutDrum");
-        Singleton<UIMgr>.Instance.OpenDialogue(dialogue);
         Singleton<Player>.Instance.bag.DeleteItem(knife);
         Singleton<Player>.Instance.bag.AddItem(getItem, true);
+        Singleton<UIMgr>.Instance.OpenDialogue(dialogue);
     }
 }

@@ -18,6 +18,11 @@ public class Hand : MonoBehaviour
 
     private void Start()
     {
+        // 이미 풀었으면 스프레이를 준 상태로
+        if (Singleton<CloseUpSceneMgr>.Instance.handIsSolved)
+        {
+            handAnimator.SetTrigger("GiveSpray");
+        }
     }
 
     private void Update()

@@ -46,7 +46,7 @@ public class HumanDummy : MonoBehaviour
                 headAnimator.SetTrigger("Speak");
                 head.sprite = dropEyeHead;
 
-                // Only checks the bag, so after the eye is used on the doll it shows again here.
+                // Shown only until taken; an eye already used on the doll does not show again.
                 if (Singleton<Player>.Instance.bag.ExistItem(Singleton<CloseUpSceneMgr>.Instance.eye) == false)
                 {
                     eye.SetActive(true);

@@ -23,7 +23,7 @@ public class LaboratoryBox : MonoBehaviour
         dialogue = new Dialogue(string.Empty, Singleton<MultiLanguageSupporter>.Instance.GetText("실험실,상자"));
         inputField.interactable = false;
         stringQuiz.UnlockEvent += Unlock;
-        // Hides the key once it is in the bag, but only while it is still held.
+        // Hides the key once it has been taken, held or used.
         if (Singleton<Player>.Instance.bag.ExistItem(Singleton<CloseUpSceneMgr>.Instance.artRoomKey) == true)
         {
             item.SetActive(false);

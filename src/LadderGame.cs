@@ -69,7 +69,7 @@ public class LadderGame : MonoBehaviour
 
             else if (!Singleton<CloseUpSceneMgr>.Instance.inputPieceOfLadderBoard && clickObject.transform.name == "LadderGameBoard")
             {
-                dialogueMgr.StartDialogue(dialogue);
+                dialogueMgr.StartDialogue(dialogue, true);
             }
 
             else if(clickObject.name == "Tile")

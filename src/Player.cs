@@ -117,8 +117,7 @@ public class Bag
     public void AddItem(GameObj item, bool showName = false)
     {
         Belongings.Add(item);
-        // A line already in the box (the drum's, given with its item) is not cut by the name.
-        if (showName && !Singleton<UIMgr>.Instance.dialogueMgr.openCloseAnim.GetBool("IsOpen"))
+        if (showName)
         {
             Singleton<UIMgr>.Instance.OpenDialogue(new Dialogue(string.Empty, item.objName));
         }
@@ -134,10 +133,10 @@ public class Bag
         Changed();
     }
 
-    // 지금 가방에 있는지
+    // 가져간 적이 있는지 (가방에 있거나 이미 사용됨)
     public bool ExistItem(GameObj item)
     {
-        return Belongings.Contains(item);
+        return Belongings.Contains(item) || usedItems.Contains(item);
     }
 
     // 가방에 있다가 사용되었는지

@@ -51,7 +51,7 @@ public class Projector : MonoBehaviour
 
             if (Singleton<CloseUpSceneMgr>.Instance.ProjectorUnlock)
             {
-                dialogueMgr.StartDialogue(dialogue);
+                dialogueMgr.StartDialogue(dialogue, true);
             }
         }
     }

@@ -110,7 +110,7 @@ public class RomanNumQuiz : MonoBehaviour
                     // The hint shows only while the board is shut, but the close-up always opens.
                     if (!Singleton<CloseUpSceneMgr>.Instance.romanBoardIsOpen)
                     {
-                        dialogueMgr.StartDialogue(dialogue);
+                        dialogueMgr.StartDialogue(dialogue, true);
                     }
                     closeUpAnimator.SetBool("CloseUp", true);
                     break;

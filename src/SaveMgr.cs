@@ -34,7 +34,7 @@ public class SaveMgr : Singleton<SaveMgr>
     {
         // Save throws if nothing has subscribed, since the event is invoked without a null check.
         Save();
-        dialogueMgr.StartDialogue(dialogue, false);
+        dialogueMgr.StartDialogue(dialogue, Time.timeScale == 0);
         AntiCheat.Save();
     }
     

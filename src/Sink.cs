@@ -81,7 +81,7 @@ public class Sink : MonoBehaviour
                 {
                     return;
                 }
-                dialogueMgr.StartDialogue(dialogue);
+                dialogueMgr.StartDialogue(dialogue, true);
                 return;
             }
 

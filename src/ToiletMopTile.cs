@@ -63,7 +63,7 @@ public class ToiletMopTile : MonoBehaviour
                 {
                     return;
                 }
-                dialogueMgr.StartDialogue(dialogue);
+                dialogueMgr.StartDialogue(dialogue, true);
             }
         }
     }

@@ -36,6 +36,7 @@ public class ToiletTileQuiz : MonoBehaviour {
     }
     void Start() {
         if (Singleton<CloseUpSceneMgr>.Instance.tileQuizIsOpen) {
+            pressButtonMgr.available = false;
             tile.GetComponent<BoxCollider2D>().enabled = true;
             doorAnimator.SetTrigger("IsOpen");
             objectAnimator.SetTrigger("IsOpen");

@@ -68,7 +68,7 @@ public class WhiteBoard : MonoBehaviour
                 {
                     return;
                 }
-                dialogueMgr.StartDialogue(dialogue);
+                dialogueMgr.StartDialogue(dialogue, true);
             }
 
             else if (clickObject.name == "Lens")

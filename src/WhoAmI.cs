@@ -32,8 +32,8 @@ public class WhoAmI : MonoBehaviour
 
     void Start()
     {
-        // UsedItem restores the results of items already used, while ExistItem checks items still
-        // held.
+        // UsedItem restores the results of items already used, while ExistItem checks items
+        // taken, held or used.
         if(Singleton<Player>.Instance.bag.UsedItem(Singleton<CloseUpSceneMgr>.Instance.headDollPaper))
         {
             paper.SetActive(true);
@@ -83,7 +83,7 @@ public class WhoAmI : MonoBehaviour
                 {
                     return;
                 }
-                dialogueMgr.StartDialogue(dialogue);
+                dialogueMgr.StartDialogue(dialogue, true);
             }
         }
     }

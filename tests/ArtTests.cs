@@ -23,7 +23,7 @@ public class ArtTests : GameTest
     static AudioSource Src(GameObject g) { AudioSource a = g.AddComponent<AudioSource>(); a.clip = Clip(g.name); return a; }
     T Root<T>(string name) where T : Component { T c = Add<T>(name); root = c.gameObject; return c; }
 
-    void Art(Action build) => Scene(() =>
+    void Art(Action build) => CloseUpScene(() =>
     {
         closeUp.hammer = hammer = Item("Hammer", MapName.Art, GameObjectName.Hammer);
         closeUp.brush = brush = Item("Brush", MapName.Art, GameObjectName.Brush);
@@ -57,7 +57,7 @@ public class ArtTests : GameTest
     {
         Art(BuildAngel);
         Use(hammer);
-        Assert.False(player.bag.ExistItem(hammer));
+        Assert.False(InBag(hammer));
         for (int i = 0; i < 3; i++) { Assert.True(angel.head.activeSelf); Clicks("Head"); }
         Assert.False(angel.head.activeSelf);
         Assert.True(angel.blood.activeSelf && angel.pieceOfDifferencePicture.activeSelf && closeUp.isAngelExplosion);
@@ -65,7 +65,7 @@ public class ArtTests : GameTest
         for (int i = 0; i < 4; i++) { Assert.False(angel.bugs.activeSelf); Clicks("Body"); Assert.Same(angel.crashSprites[i], angel.crashSpriteRenderer.sprite); }
         Assert.True(angel.bugs.activeSelf);
         Clicks("pieceOfDifferencePicture");
-        Assert.True(player.bag.ExistItem(piece) && closeUp.isAngelGetKey && angel.dropHead.activeSelf);
+        Assert.True(InBag(piece) && closeUp.isAngelGetKey && angel.dropHead.activeSelf);
         Assert.False(angel.pieceOfDifferencePicture.activeSelf);
         Assert.True(Shows("Piece"));
     }
@@ -77,7 +77,7 @@ public class ArtTests : GameTest
         Use(brush);
         Clicks("Head");
         Assert.True(Shows(Text("미술실,석상")));
-        Assert.True(player.bag.ExistItem(brush) && angel.head.activeSelf);
+        Assert.True(InBag(brush) && angel.head.activeSelf);
         Use(hammer);
         Clicks("Head", "Head", "Head", "Body");
         Reopen(BuildAngel);
@@ -103,7 +103,7 @@ public class ArtTests : GameTest
         Art(BuildBucket);
         Use(brush);
         Assert.Equal(new[] { true, false, false, false, false }, Brushes);
-        Assert.False(player.bag.ExistItem(brush));
+        Assert.False(InBag(brush));
         Clicks("Bucket3");
         Assert.Equal(new[] { false, false, true, false, false }, Brushes);
         Assert.Equal(2, bucket.waterClickAudioSource.playCount);
@@ -116,7 +116,7 @@ public class ArtTests : GameTest
         Use(hammer);
         Clicks("Bucket2");
         Assert.True(Shows(Text("미술실,양동이")));
-        Assert.True(player.bag.ExistItem(hammer) && Brushes.All(b => !b));
+        Assert.True(InBag(hammer) && Brushes.All(b => !b));
         Use(brush);
         Reopen(BuildBucket);
         Assert.True(bucket.brushes[0].activeSelf);
@@ -148,13 +148,14 @@ public class ArtTests : GameTest
         Use(piece);
         Assert.True(pic.pieceAnimator.GetBool("FadeOut"));
         Assert.Contains(piece.key, ObscuredPrefs.GetString("PlayerUsedItems"));
+        Assert.True(Shows(Text("저장할 때")));
         Clicks(Hidden.Take(3).ToArray());
         Assert.False(closeUp.artDifferencePicUnlock);
         Clicks("HideImage4");
         Assert.True(closeUp.artDifferencePicUnlock && pic.frameAnimator.GetBool("IsOpen"));
         Assert.Equal(new[] { "O(Clone)2", "O(Clone)4", "O(Clone)6", "O(Clone)8" }, Marks);
         Clicks("Button");
-        Assert.True(player.bag.ExistItem(button));
+        Assert.True(InBag(button));
         Assert.False(pic.button.activeSelf);
     }
 
@@ -166,7 +167,7 @@ public class ArtTests : GameTest
         Assert.True(Shows(Text("미술실,액자")));
         Use(piece);
         Clicks("Button", "HideImage1", "HideImage1", "HideFrame");
-        Assert.False(player.bag.ExistItem(button));
+        Assert.False(InBag(button));
         Assert.Equal(new[] { "O(Clone)2", "X(Clone)0" }, Marks);
         Assert.Equal(1, pic.opportunity);
         Assert.True(pic.hitBg.GetComponent<Animator>().GetBool("Hit"));
@@ -214,7 +215,7 @@ public class ArtTests : GameTest
         Assert.True(closeUp.artBirthdayUnlock && box.boxAnimator.GetBool("IsOpen"));
         Assert.Equal("12", string.Concat(box.btnDialLock.numText.Select(t => t.text)));
         Clicks("Finger");
-        Assert.True(player.bag.ExistItem(finger));
+        Assert.True(InBag(finger));
         Assert.False(box.finger.activeSelf);
     }
 
@@ -224,7 +225,7 @@ public class ArtTests : GameTest
         Art(BuildBox);
         Clicks("Finger");
         Press(0, 1);
-        Assert.False(closeUp.artBirthdayUnlock || box.boxAnimator.GetBool("IsOpen") || player.bag.ExistItem(finger));
+        Assert.False(closeUp.artBirthdayUnlock || box.boxAnimator.GetBool("IsOpen") || InBag(finger));
         Press(1);
         Reopen(BuildBox);
         Assert.True(box.boxAnimator.GetBool("IsOpen") && box.finger.activeSelf);
@@ -250,6 +251,7 @@ public class ArtTests : GameTest
         EngineHost.Run(0.2f);
         Assert.Equal("EVE", hand.inputField.text);
         Assert.True(closeUp.handIsSolved);
+        Reopen(BuildHand);
         Assert.Equal(new[] { "GiveSpray" }, hand.handAnimator.triggers);
         Clicks("Spray");
         Assert.False(Find("Spray").activeSelf);

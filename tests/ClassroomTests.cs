@@ -13,7 +13,7 @@ public class ClassroomTests : GameTest
     T C<T>() where T : Component => G().AddComponent<T>();
     AudioSource Src() { var s = C<AudioSource>(); s.clip = Clip("s"); return s; }
     static GameObj I(string n, N t, MapName m = MapName.ClassRoom_1_3) => Item(n, m, t);
-    void Open(System.Action build, System.Action items) => Scene(() => { items(); root = Obj("CloseUp"); build(); });
+    void Open(System.Action build, System.Action items) => CloseUpScene(() => { items(); root = Obj("CloseUp"); build(); });
     void Reopen(System.Action build)
     {
         Object.Destroy(root); EngineHost.Frame();
@@ -22,7 +22,7 @@ public class ClassroomTests : GameTest
     static void At(float x) => EngineHost.Click(new Vector2(x, 2));
     static void P(Component c, int n = 1) { for (int i = 0; i < n; i++) EngineHost.Press(c.gameObject); }
     static bool On(Animator a, string p) => a.GetBool(p);
-    bool Has(GameObj i) => player.bag.ExistItem(i);
+    bool Has(GameObj i) => InBag(i);
     bool Used(GameObj i) => player.bag.UsedItem(i);
     bool Quiet() => !dialogue.openCloseAnim.GetBool("IsOpen");
     static void Yes(params bool[] c) { for (int i = 0; i < c.Length; i++) Assert.True(c[i], "#" + i); }
@@ -59,6 +59,19 @@ public class ClassroomTests : GameTest
         At(2);
         Reopen(Window);
         Yes(On(win.blinderAnimator, "Open"), !win.boxPart.activeSelf);
+    }
+
+    [Fact]
+    public void ItemUsedUpElsewhereIsNotOfferedAgain()
+    {
+        Open(Window, WindowItems);
+        Use(stick); At(2);
+        Reopen(Shelf);
+        Use(closeUp.windowBoxPart);
+        Yes(Used(closeUp.windowBoxPart), shelf.rotLock.available);
+        Reopen(Window);
+        At(2);
+        No(win.boxPart.activeSelf, Has(closeUp.windowBoxPart));
     }
 
     BookShelf shelf; RotationButton[] rot;
@@ -218,7 +231,7 @@ public class ClassroomTests : GameTest
         Open(BoardScene, BoardItems);
         Use(closeUp.chalk);
         At(2);
-        Yes(Shows(Text("교실,칠판 막대기")), board.stick.activeSelf, !board.inputField.interactable);
+        Yes(Shows(Text("교실,칠판 막대기")), board.stick.activeSelf, !board.inputField.interactable, EngineHost.RunUntil(Quiet, 3));
         At(4);
         Assert.True(Shows(Text("교실,칠판")));
         EngineHost.Type(board.inputField, "Roy");
@@ -293,7 +306,7 @@ public class ClassroomTests : GameTest
         Use(I("Up", N.UpButton)); Use(I("Left", N.LeftButton));
         Assert.False(arrows[0].interactable);
         Use(I("Right", N.RightButton));
-        Yes(arrows.All(b => b.interactable), ObscuredPrefs.GetBool("MazeInputRightButton"));
+        Yes(arrows.All(b => b.interactable), ObscuredPrefs.GetBool("MazeInputRightButton"), Shows(Text("저장할 때")));
         Go("URURURDRUU");
         Yes(closeUp.mazeOfMemoryIsOpen, On(maze.drawerAnimator, "IsOpen"), maze.drawerAudioSource.playCount == 1);
         At(2);

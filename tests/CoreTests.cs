@@ -138,11 +138,14 @@ public class CoreTests : GameTest
     [Fact]
     public void TouchPicksUpItems()
     {
-        GettableObj paper = null;
+        GettableObj paper = null, coin = null;
         GameObj paperItem = null;
         Things();
         EngineHost.Build(() =>
         {
+            coin = At<GettableObj>("Coin", 20);
+            coin.gettableGameObj = Item("CoinItem");
+            coin.disappear = true;
             paperItem = Item("PaperItem");
             paper = At<GettableObj>("Paper", 15);
             paper.gettableGameObj = paperItem;
@@ -155,6 +158,8 @@ public class CoreTests : GameTest
         Assert.Contains(candleItem, player.bag.Belongings);
         Assert.False(candle.gameObject.activeSelf);
         Assert.True(Shows("CandleItem"));
+        Touch(coin);
+        Assert.True(Shows("CoinItem"));
 
         Touch(paper);
         Assert.Equal("torn", paper.spriteRenderer.sprite.name);
@@ -203,7 +208,7 @@ public class CoreTests : GameTest
         Touch(gate);
         Assert.True(Shows("locked"));
         Assert.Equal("lock", gate.audioSource.clip.name);
-        Assert.True(gate.isLock && player.bag.ExistItem(gateKey));
+        Assert.True(gate.isLock && InBag(gateKey));
         player.bag.AddItem(other);
         Touch(gate);
         Assert.False(gate.isLock);

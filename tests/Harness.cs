@@ -105,16 +105,23 @@ public abstract class GameTest : IDisposable
         EngineHost.Frame();
     }
 
+    /// <summary>Scene, entered as the game enters a close-up: DoorCloseUp has hidden the save button
+    /// and holds time at 0 until SceneMgr.AdditiveSceneInit(true).</summary>
+    protected void CloseUpScene(Action extra = null) => Scene(() => { ui.saveButton.SetActive(false); Time.timeScale = 0; extra?.Invoke(); });
+
     /// <summary>The clip last played on an AudioMgr group.</summary>
     protected string Playing(AudioName group) => audioMgr.audiosArray.First(a => a.audioName == group).audioSource.clip?.name;
 
     /// <summary>Runs frames until the dialogue box has typed this whole line; false if it never did.</summary>
     protected bool Shows(string line, float seconds = 5) => EngineHost.RunUntil(() => dialogue.DialogueText.text == line, seconds);
 
+    /// <summary>The item is in the bag now (ExistItem also counts one already used).</summary>
+    protected bool InBag(GameObj item) => player.bag.Belongings.Contains(item);
+
     /// <summary>Uses an item from the close-up inventory: a pointer click on the slot that holds it.</summary>
     protected void Use(GameObj item)
     {
-        if (!player.bag.ExistItem(item)) player.bag.AddItem(item);
+        if (!InBag(item)) player.bag.AddItem(item);
         EngineHost.Press(slots.First(s => s.gameObj == item && s.gameObject.activeSelf).gameObject);
     }
 

@@ -17,7 +17,7 @@ public class LaboratoryTests : GameTest
     RotationButton[] rb;
     int[] code;
 
-    void Lab() => Scene(() =>
+    void Lab() => CloseUpScene(() =>
     {
         GameObj L(GameObjectName t) => Item(t.ToString(), MapName.Laboratory, t);
         (closeUp.pill, closeUp.spoide, closeUp.eye, closeUp.headDollPaper) = (L(Pill), L(Spoide), L(Eye), L(HeadDollPaper));
@@ -65,7 +65,7 @@ public class LaboratoryTests : GameTest
     void Spin(params int[] presses) { for (int i = 0; i < presses.Length; i++) for (int n = 0; n < presses[i]; n++) Press(rb[i].gameObject); }
     void Solve() => Spin(code);
 
-    bool Has(GameObj i) => player.bag.ExistItem(i);
+    bool Has(GameObj i) => InBag(i);
     bool Used(GameObj i) => player.bag.UsedItem(i);
     static bool Trig(Animator a, string t) => a.GetBool(t);
     bool Talking() => dialogue.openCloseAnim.GetBool("IsOpen");

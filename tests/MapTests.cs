@@ -354,12 +354,12 @@ public class MapTests : GameTest
         Assert.True(drum.drumAnimator.GetBool("CutDrum"));
         Assert.True(Shows("drum cut"));
         Assert.True(player.bag.UsedItem(drum.knife));
-        Assert.True(player.bag.ExistItem(drum.getItem));
+        Assert.True(InBag(drum.getItem));
         Away();
         player.bag.AddItem(drum.knife);
         Touch(drum);
         Assert.Equal(1, drum.drumAudioSource.playCount);
-        Assert.True(player.bag.ExistItem(drum.knife));
+        Assert.True(InBag(drum.knife));
     }
 
     [Fact]
@@ -408,6 +408,7 @@ public class MapTests : GameTest
         CameraLerpMove lerp = null;
         Scene(() =>
         {
+            cam.gameObject.AddComponent<CameraMove>();
             closeUp.camMove = lerp = cam.gameObject.AddComponent<CameraLerpMove>();
             cam.transform.position = new Vector3(0, 0, -10);
             lerp.target = Point(4, 2);
@@ -446,8 +447,10 @@ public class MapTests : GameTest
         EngineHost.Run(1.1f);
         Assert.True(ObscuredPrefs.HasKey("PlayerIsBright"));
         Assert.True(Ears.enabled);
+        EngineHost.Run(0.35f);
+        Assert.InRange(cam.transform.position.x, -40, -5);
         EngineHost.Run(1);
-        Assert.Equal(new Vector3(4, 2, -10), cam.transform.position);
+        Assert.Equal(new Vector3(-50, -50, -10), cam.transform.position);
         Assert.Equal("-Call", EngineHost.sceneLog.Single());
         Assert.False(dialogue.openCloseAnim.GetBool("IsOpen"));
     }

@@ -24,14 +24,14 @@ public class RestroomTests : GameTest
     Animator A(string name) => C<Animator>(name);
     AudioSource S(GameObject go) { var s = go.AddComponent<AudioSource>(); s.clip = Clip(go.name); return s; }
     static GameObject Off(GameObject go) { go.GetComponent<BoxCollider2D>().enabled = false; return go; }
-    bool Has(GameObj item) => player.bag.ExistItem(item);
+    bool Has(GameObj item) => InBag(item);
     static void Press(params Component[] cs) { foreach (Component c in cs) EngineHost.Press(c.gameObject); }
     static bool On(Animator a, string p) => a.GetBool(p);
     bool Said(string id) => Shows(Text(id), 2);
 
     void Open(System.Action puzzle)
     {
-        Scene(() =>
+        CloseUpScene(() =>
         {
             U.pieceOfLadderBoard = Item("iLadder", R, G.pieceOfLadderGame);
             U.pieceOfToiletTile = Item("iTile1", R, G.ToiletTile1);
@@ -162,6 +162,8 @@ public class RestroomTests : GameTest
     {
         Open(Quiz); Press(qb[1], qb[2], qb[0]); Use(U.FillBucket); Click(tq.tile); Reopen(Quiz);
         Assert.True(On(tq.doorAnimator, "IsOpen") && On(tq.coinAnimator, "Flow") && !tq.bucket.activeSelf && !tq.tile.activeSelf);
+        Press(qb[0], qb[1], qb[2]);
+        Assert.True(tq.opportunity == 3 && !On(hit, "Hit"));
         Click(tq.coin); Reopen(Quiz);
         Assert.False(tq.coin.activeSelf);
     }
@@ -251,7 +253,7 @@ public class RestroomTests : GameTest
     [Fact] public void J56_VendingMachine()
     {
         Open(Vending); Use(U.coin);
-        Assert.True(ObscuredPrefs.GetBool("VendingMachineOperation") && !Has(U.coin) && On(vm.coinAnimator, "InputCoin"));
+        Assert.True(ObscuredPrefs.GetBool("VendingMachineOperation") && !Has(U.coin) && On(vm.coinAnimator, "InputCoin") && Said("저장할 때"));
         Assert.True(RunUntil(() => On(vm.lightAnimator, "Light"), 2));
         Press(up, up, up);
         Assert.True(On(vm.keyAnimator, "DropKey") && !vm.keyInMachine.activeSelf && ObscuredPrefs.GetBool("VendingMachineDropKey"));
