@@ -9,9 +9,12 @@ public class CameraMove : Singleton<CameraMove>, ISaveAndLoad
     private bool limited;
     private Vector3 minPoint;
     private Vector3 maxPoint;
+    // 같은 카메라의 연출 (없으면 null)
+    private CameraLerpMove movie;
 
     private void Awake()
     {
+        movie = GetComponent<CameraLerpMove>();
         Singleton<SaveMgr>.Instance.Save += Save;
         Singleton<SaveMgr>.Instance.Load += Load;
     }
@@ -34,7 +37,6 @@ public class CameraMove : Singleton<CameraMove>, ISaveAndLoad
     private void LateUpdate()
     {
         // 카메라 연출(CameraLerpMove.Movie) 중에는 비켜 있다가 끝나면 다시 따라감
-        CameraLerpMove movie = GetComponent<CameraLerpMove>();
         if (movie != null && movie.IsPlaying)
         {
             return;
