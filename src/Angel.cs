@@ -74,6 +74,7 @@ public class Angel : MonoBehaviour
             // show crashSprites[1].
             crashSpriteRenderer.sprite = crashSprites[CloseUpSceneMgr.Instance.breakCnt - 1];
         }
+        if (CloseUpSceneMgr.Instance.breakCnt == crashSprites.Length) { bugs.SetActive(true); }
 
         // Runs after the explosion branch, so a collected piece stays hidden even though that
         // branch showed it.

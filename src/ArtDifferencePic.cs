@@ -133,8 +133,7 @@ public class ArtDifferencePic : MonoBehaviour
                     }
                     break;
             }
-            // Runs after every click here, so once all four are found, each later click replays
-            // the open trigger and sound and sets the flag again.
+            // Runs after every click here; it opens the frame once, when all four are found.
             IsUnlock();
         }
         else if (Input.GetMouseButtonDown(0))
@@ -146,6 +145,7 @@ public class ArtDifferencePic : MonoBehaviour
 
     void IsUnlock()
     {
+        if (CloseUpSceneMgr.Instance.artDifferencePicUnlock) return;
         if (!oneTime1) return;
         if (!oneTime2) return;
         if (!oneTime3) return;

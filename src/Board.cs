@@ -107,7 +107,7 @@ public class Board : MonoBehaviour
 
     private void OnDestroy()
     {
-        Singleton<CloseupInventory>.Instance.ButtonClickEvent -= UseItem;
+        stringQuiz.UnlockEvent -= Unlock;
         Singleton<CloseupInventory>.Instance.ButtonClickEvent -= UseItem;
     }
 }

@@ -48,8 +48,8 @@ public class Chalk : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            // While the locker is closed, each click outside the UI shows the dialogue, then still
-            // goes on to the raycast below.
+            // While the locker is closed, each click outside the UI shows the dialogue and nothing
+            // else.
             if (!Singleton<CloseUpSceneMgr>.Instance.chalkLockerIsOpen)
             {
                 if (Singleton<UIMgr>.Instance.UIisClick())
@@ -57,6 +57,7 @@ public class Chalk : MonoBehaviour
                     return;
                 }
                 dialogueMgr.StartDialogue(dialogue, true);
+                return;
             }
             // mouse Pos
             Vector2 mousePos = cam.ScreenToWorldPoint(Input.mousePosition);

@@ -46,9 +46,11 @@ public class DialogueMgr : MonoBehaviour {
     }
 
     public void EndDialogue() {
-        // Stopping every coroutine here also stops a close-up line, so isRun is cleared with it.
+        // Stopping every coroutine here also stops a close-up line or an array, so isRun and flag
+        // are cleared with it.
         StopAllCoroutines();
         isRun = false;
+        flag = false;
         nameText.text = string.Empty;
         DialogueText.text = string.Empty;
         openCloseAnim.SetBool("IsOpen", false);

@@ -19,7 +19,9 @@ public class Toilet : MonoBehaviour
 
     private void Awake()
     {
-        if(Singleton<CloseUpSceneMgr>.Instance.isGetBucket)
+        // A bucket taken from here comes back once the sink has filled it, until it is poured.
+        if(Singleton<CloseUpSceneMgr>.Instance.isGetBucket && !Singleton<CloseUpSceneMgr>.Instance.rightUnLock ||
+            Singleton<CloseUpSceneMgr>.Instance.isFill)
         {
             bucketGameObject.SetActive(false);
         }
@@ -32,7 +34,7 @@ public class Toilet : MonoBehaviour
         // The key shows on reload only if it has not been taken yet and the filled bucket was
         // poured in.
         if(!Singleton<CloseUpSceneMgr>.Instance.isGetKey &&
-            Singleton<CloseUpSceneMgr>.Instance.isGetBucket &&
+            Singleton<CloseUpSceneMgr>.Instance.isFill &&
             Singleton<CloseUpSceneMgr>.Instance.rightUnLock)
         {
             toiletAnimator.SetTrigger("Key");
@@ -60,7 +62,7 @@ public class Toilet : MonoBehaviour
                 return;
             }
 
-            if (hit.transform.name == "Bucket" && !Singleton<CloseUpSceneMgr>.Instance.isGetBucket)
+            if (hit.transform.name == "Bucket" && !Singleton<CloseUpSceneMgr>.Instance.isFill)
             {
                 // Before the sink fills it the bucket is just picked up; once it is filled, the
                 // click pours it in and plays the flush.
@@ -78,7 +80,7 @@ public class Toilet : MonoBehaviour
                     hit.transform.gameObject.SetActive(false);
                 }
 
-                // Set in both branches, so the bucket cannot be clicked again.
+                // Set in both branches, so the bucket is not handed out again.
                 Singleton<CloseUpSceneMgr>.Instance.isGetBucket = true;
             }
 

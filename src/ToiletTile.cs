@@ -89,7 +89,6 @@ public class ToiletTile : MonoBehaviour {
     public void UseItem(GameObj item) {
         if(item.mapName == MapName.RestRoom && item.objectName == GameObjectName.ToiletTile1) {
             tile1.SetActive(true);
-            driver.SetActive(true);
             Singleton<CloseUpSceneMgr>.Instance.toiletTileInputTile1 = true;
             Singleton<Player>.Instance.bag.DeleteItem(item);
         }

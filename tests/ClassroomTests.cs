@@ -196,9 +196,9 @@ public class ClassroomTests : GameTest
     {
         Open(Locker, LockerItems);
         Use(I("Stick", N.Stick));
-        At(9);
+        At(2);
         Assert.True(Shows(Text("교실,Roy 캐비닛")));
-        No(closeUp.chalkLockerIsOpen, On(locker.recorderAnimator, "LockerOpen"));
+        No(closeUp.chalkLockerIsOpen, On(locker.recorderAnimator, "LockerOpen"), Has(closeUp.chalk));
         Use(card); At(2);
         Reopen(Locker);
         Yes(On(locker.recorderAnimator, "LockerOpen"), !locker.chalk.activeSelf);

@@ -324,6 +324,18 @@ public class CoreTests : GameTest
         Assert.True(EngineHost.RunUntil(() => !Open, 2));
         dialogue.StartDialogue(Line("again"), true);
         Assert.True(Shows("again"));
+
+        dialogue.StartDialogueArray(new[] { Line("one"), Line("two") });
+        dialogue.StartDialogue(Line("shake"));
+        Assert.True(EngineHost.RunUntil(() => !Open, 2));
+        dialogue.StartDialogueArray(new[] { Line("three") });
+        Assert.True(Shows("three"));
+        Assert.True(EngineHost.RunUntil(() => !Open, 2));
+        dialogue.StartDialogueArray(new[] { Line("a long line of the array") });
+        dialogue.StartDialogue(Line("close"), true);
+        Assert.True(EngineHost.RunUntil(() => !Open, 2));
+        dialogue.StartDialogueArray(new[] { Line("four") });
+        Assert.True(Shows("four"));
     }
 
     [Fact]

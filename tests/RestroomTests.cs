@@ -116,7 +116,7 @@ public class RestroomTests : GameTest
     [Fact] public void FloorLockWaitsForBothTilesAndReopens()
     {
         Open(Floor); Use(U.pieceOfToiletTile); Press(bn[0]); Click(tt.driver);
-        Assert.True(lk.inputBtnNum[0] == 0 && !Has(U.driver));
+        Assert.True(lk.inputBtnNum[0] == 0 && !Has(U.driver) && !tt.driver.activeSelf);
         Assert.True(Said("화장실,바닥"));
         Use(U.pieceOfToiletTile2); Press(bn[0], bn[1]);
         Assert.False(U.toiletTileUnlock);
@@ -346,6 +346,10 @@ public class RestroomTests : GameTest
         Assert.True(Has(U.emptyBucket) && U.isGetBucket && !tl.bucketGameObject.activeSelf);
         U.ChangeBucketInventoryItem();
         U.rightUnLock = true;
+        Reopen(ToiletB);
+        Assert.True(tl.bucketGameObject.activeSelf && !On(tl.toiletAnimator, "Key"));
+        Click(tl.bucketGameObject);
+        Assert.True(U.isFill && !Has(U.FillBucket) && On(tl.toiletAnimator, "Fill"));
         Reopen(ToiletB);
         Assert.True(!tl.bucketGameObject.activeSelf && On(tl.toiletAnimator, "Key"));
         Click(tl.key); Reopen(ToiletB); Click(tl.key);
