@@ -19,7 +19,7 @@ public class GameObj : MonoBehaviour,ISaveAndLoad
     public AudioClip DefaultClip;
     // ChangeDialogueSentences(num)가 보여줄 대사
     public Dialogue[] dialogues;
-    protected bool soundalbe = true;
+    protected bool soundable = true;
     public virtual void Awake() {
         Singleton<SaveMgr>.Instance.Save += Save;
         Singleton<SaveMgr>.Instance.Load += Load;
@@ -27,9 +27,9 @@ public class GameObj : MonoBehaviour,ISaveAndLoad
         // separate saves.
         key = mapName.ToString() + objectName.ToString() + transform.name;
         keyObjects[key] = this;
-        // With no audio source, soundalbe turns false so that subclasses can skip sounds.
+        // With no audio source, soundable turns false so that subclasses can skip sounds.
         if (audioSource == null) {
-            soundalbe = false;
+            soundable = false;
         }
         else {
             audioSource.clip = DefaultClip;

@@ -79,7 +79,7 @@ public class GettableObj : GameObj
             {
                 ChangeDialogueSentences(0);
 
-                if (soundalbe)
+                if (soundable)
                 {
                     // 사운드 재생
                     audioSource.clip = DefaultClip;
@@ -94,7 +94,7 @@ public class GettableObj : GameObj
         {
             ChangeDialogueSentences(1);
 
-            if (soundalbe)
+            if (soundable)
             {
                 // 사운드 재생
                 audioSource.clip = DefaultClip;

@@ -65,14 +65,14 @@ public class LockableObj : InteractabeObj
         {
             if(IsUnlock(Player.Instance.bag.Belongings))
             {
-                if(soundalbe)
+                if(soundable)
                 {
                     ChangeAudioPlay(LockOpenClip);                    
                 }                
             }
             else
             {
-                if (soundalbe)
+                if (soundable)
                 {
                     ChangeAudioPlay(LockClip);
                 }
@@ -80,7 +80,7 @@ public class LockableObj : InteractabeObj
         }
         else
         {            
-            if (soundalbe)
+            if (soundable)
             {
                 ChangeAudioPlay(DefaultClip);
             }
