@@ -38,14 +38,14 @@ public class Angel : MonoBehaviour
     /// Head hits for this instance only, separate from CloseUpSceneMgr.breakCnt, which counts body
     /// cracks; restarts at zero on each load.
     /// </summary>
-    int breakCnt = 0;
+    int headHitCnt = 0;
 
     /// <summary>
-    /// flag2 guards ArmOpen and flag guards Crash, so repeated clicks don't start a second swing
-    /// while one is running.
+    /// isArmOpening guards ArmOpen and isCrashing guards Crash, so repeated clicks don't start a
+    /// second swing while one is running.
     /// </summary>
-    bool flag2 = false;
-    bool flag = false;
+    bool isArmOpening = false;
+    bool isCrashing = false;
     bool isMoveArm = true;
 
     private void Awake()
@@ -146,18 +146,18 @@ public class Angel : MonoBehaviour
 
     IEnumerator ArmOpen()
     {
-        if (!flag2)
+        if (!isArmOpening)
         {
-            flag2 = true;
+            isArmOpening = true;
 
             if (!CloseUpSceneMgr.Instance.isAngelExplosion)
             {
                 angelAudioSource.Play();
 
-                if (isMoveArm && breakCnt < 3)
+                if (isMoveArm && headHitCnt < 3)
                 {
                     headHammer.SetActive(true);
-                    breakCnt++;
+                    headHitCnt++;
                     isMoveArm = false;
 
                     // Eight 1-degree steps open each arm by 8 degrees per hit, taking at least
@@ -173,7 +173,7 @@ public class Angel : MonoBehaviour
 
                     // The third head hit sets isAngelExplosion, which later blocks ArmOpen and
                     // restores the broken pose in Awake.
-                    if (breakCnt >= 3)
+                    if (headHitCnt >= 3)
                     {
                         CloseUpSceneMgr.Instance.isAngelExplosion = true;
                         head.SetActive(false);
@@ -186,16 +186,16 @@ public class Angel : MonoBehaviour
                 }
             }
 
-            flag2 = false;
+            isArmOpening = false;
         }
     }
 
     IEnumerator Crash()
     {
-        if (!flag)
+        if (!isCrashing)
         {
             angelAudioSource.Play();
-            flag = true;
+            isCrashing = true;
             bodyHammer.SetActive(true);
 
             // With N sprites the first N-1 hits only change the sprite, the Nth also shows the
@@ -214,7 +214,7 @@ public class Angel : MonoBehaviour
 
             yield return new WaitForSecondsRealtime(0.5f);
             bodyHammer.SetActive(false);
-            flag = false;
+            isCrashing = false;
         }
     }
 
