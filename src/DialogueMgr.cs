@@ -18,7 +18,7 @@ public class DialogueMgr : MonoBehaviour {
     IEnumerator IEsentenceAnim;
     private Queue<string> sentences;
     bool isRun = false;
-    bool flag = false;
+    bool isArrayRun = false;
 
     private void Awake() {
         sentences = new Queue<string>();
@@ -46,11 +46,11 @@ public class DialogueMgr : MonoBehaviour {
     }
 
     public void EndDialogue() {
-        // Stopping every coroutine here also stops a close-up line or an array, so isRun and flag
-        // are cleared with it.
+        // Stopping every coroutine here also stops a close-up line or an array, so isRun and
+        // isArrayRun are cleared with it.
         StopAllCoroutines();
         isRun = false;
-        flag = false;
+        isArrayRun = false;
         nameText.text = string.Empty;
         DialogueText.text = string.Empty;
         openCloseAnim.SetBool("IsOpen", false);
@@ -87,13 +87,13 @@ public class DialogueMgr : MonoBehaviour {
     }
 
     /// <summary>
-    /// Empty queue closes the box and clears flag so that a new array can be started.
+    /// Empty queue closes the box and clears isArrayRun so that a new array can be started.
     /// </summary>
     public void DisplayNextSentence() {
         if(sentences.Count == 0) {
             StopAllCoroutines();
             EndDialogue();
-            flag = false;
+            isArrayRun = false;
             return;
         }
 
@@ -104,7 +104,7 @@ public class DialogueMgr : MonoBehaviour {
 
     public void StartDialogueArray(Dialogue[] dialogues) {
         // Ignored while an array is still playing, so a second trigger cannot interleave with it.
-        if(!flag) {
+        if(!isArrayRun) {
             sentences.Clear();
             for (int i = 0; i < dialogues.Length; i++) {
                 sentences.Enqueue(dialogues[i].sentence);
@@ -115,7 +115,7 @@ public class DialogueMgr : MonoBehaviour {
 
     IEnumerator SentenceArrayAnim(string sentence) {
         // Set at the start of each sentence so the array stays locked until the queue runs out.
-        flag = true;
+        isArrayRun = true;
         yield return new WaitForSeconds(0.25f);
         // 대화 텍스트를 비워줌
         DialogueText.text = string.Empty;
