@@ -8,41 +8,41 @@ public class MixObjectMgr : Singleton<MixObjectMgr>
 {
     public List<Mix> mixItemList;
     
-    public GameObj MixItem(out Mix mixItem, out bool flag)
+    public GameObj MixItem(out Mix mixItem, out bool isMixed)
     {
         List<GameObj> playerBelongings = Player.Instance.bag.Belongings;
 
-        foreach (var mixItem1 in mixItemList)
+        foreach (var mix in mixItemList)
         {
             // The result is returned only when the last ingredient is confirmed. Any missing one
             // breaks out to the next recipe. A recipe with zero ingredients never matches.
-            for(int i = 0; i < mixItem1.mixItems.Length; i++)
+            for(int i = 0; i < mix.mixItems.Length; i++)
             {
-                if(playerBelongings.Contains(mixItem1.mixItems[i]) == false)
+                if(playerBelongings.Contains(mix.mixItems[i]) == false)
                     break;
 
                 // 아이템 다 보유했을 때
-                if(i + 1 == mixItem1.mixItems.Length)
+                if(i + 1 == mix.mixItems.Length)
                 {
                     // 재료템 삭제
-                    foreach (var ingredient in mixItem1.mixItems)
+                    foreach (var ingredient in mix.mixItems)
                     {
                         Player.Instance.bag.DeleteItem(ingredient);
                     }
 
                     // Removing during foreach is allowed only because the method returns right
                     // away. Continuing the loop afterwards would throw.
-                    mixItemList.Remove(mixItem1);
+                    mixItemList.Remove(mix);
 
-                    mixItem = mixItem1;
-                    flag = true;
-                    return mixItem1.GetResultItem();
+                    mixItem = mix;
+                    isMixed = true;
+                    return mix.GetResultItem();
                     
                 }
             }
         }
 
-        flag = false;
+        isMixed = false;
         mixItem = null;
         return null;
     }
