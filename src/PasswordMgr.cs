@@ -69,27 +69,27 @@ public class PasswordMgr : MonoBehaviour
 
             if (hit.transform.tag == "Number")
             {
-                Password num = hit.transform.GetComponent<Password>();
+                Password pressedButton = hit.transform.GetComponent<Password>();
 
-                num.Press();
+                pressedButton.Press();
 
-                int tmp = 0;
-                foreach (var i in passwords)
+                int pressedCount = 0;
+                foreach (var button in passwords)
                 {
-                    if (i.IsPress == true)
+                    if (button.IsPress == true)
                     {
                         // Pressing any wrong button blocks the unlock until it is pressed again to
                         // release it.
-                        if(numbers.Contains(i.num) == false)
+                        if(numbers.Contains(button.num) == false)
                         {
                             return;
                         }
-                        tmp++;
+                        pressedCount++;
                     }
                 }
                 // Counts pressed buttons, not distinct digits, so a password with repeated digits
                 // needs that many matching buttons.
-                if(tmp == numbers.Count())
+                if(pressedCount == numbers.Count())
                 {
                     Singleton<CloseUpSceneMgr>.Instance.lockerIsUnLock = true;
                     lockerAnimator.SetBool("LockClick", false);

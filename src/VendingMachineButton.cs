@@ -11,15 +11,15 @@ public class VendingMachineButton : MonoBehaviour, IPointerClickHandler
     
     public void OnPointerClick(PointerEventData eventData) {
         if(vendingMachineMgr.available) {
-            int tmpNum = vendingMachineMgr.currentNum + buttonNum;
+            int nextNum = vendingMachineMgr.currentNum + buttonNum;
 
             // A press that would leave the range min..max is dropped; for example, with max 9 and
             // a total of 8, a +2 press is ignored.
-            if (tmpNum > vendingMachineMgr.max || tmpNum < vendingMachineMgr.min) {
+            if (nextNum > vendingMachineMgr.max || nextNum < vendingMachineMgr.min) {
                 return;
             }
             else {
-                vendingMachineMgr.SetCurrentNum(tmpNum);
+                vendingMachineMgr.SetCurrentNum(nextNum);
             }
         }
     }
