@@ -54,13 +54,13 @@ public class SaveMgr : Singleton<SaveMgr>
         bool talisman = AntiCheat.GetBool("Talisman", false);
         // Purchases, region and mute are read before the wipe and written back after it, so a
         // reset never takes them away; "Null" is the stored region when none was ever set.
-        bool init = AntiCheat.GetBool("NoAds", false);
+        bool noAds = AntiCheat.GetBool("NoAds", false);
         string country = AntiCheat.GetString("Country", "Null");
         bool mute = AntiCheat.GetBool("Mute", false);
         
         AntiCheat.DeleteAll();
 
-        AntiCheat.SetBool("NoAds", init);
+        AntiCheat.SetBool("NoAds", noAds);
         AntiCheat.SetBool("Talisman", talisman);
         AntiCheat.SetBool("Potion", potion);
         AntiCheat.SetBool("Mute", mute);

@@ -21,7 +21,7 @@ public class Sink : MonoBehaviour
     public bool isOpen;
 
     public Vector3 distance = Vector3.zero;
-    private float post;
+    private float previous;
     private float current;
 
     void Awake()
@@ -115,20 +115,20 @@ public class Sink : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                // Zeroing post on press makes the first drag frame only take a reading, so the tap
-                // does not jump.
-                post = 0;
+                // Zeroing previous on press makes the first drag frame only take a reading, so the
+                // tap does not jump.
+                previous = 0;
                 current = 0;
             }
 
             if (Input.GetMouseButton(0))
             {
-                post = current;
+                previous = current;
                 current = axis.position.GetAngle(cam.ScreenToWorldPoint(Input.mousePosition));
 
-                if (post != 0)
+                if (previous != 0)
                 {
-                    float rotValue = current - post;
+                    float rotValue = current - previous;
 
                     // Ignores frames where the angle jumps by more than 150 degrees, such as a
                     // wrap across the angle seam.
