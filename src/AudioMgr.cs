@@ -53,10 +53,9 @@ public class AudioMgr : Singleton<AudioMgr> {
 
     public void PlayAudio(AudioName audioName, AudioKey key) {
 
-        Audios audios;
         // Takes the first entry whose audioName matches, so later duplicates are ignored; with no
         // match nothing plays.
-        audios = audiosArray.FirstOrDefault(x => x.audioName == audioName);
+        Audios audios = audiosArray.FirstOrDefault(x => x.audioName == audioName);
         if (audios == null) {
             return;
         }
@@ -67,9 +66,7 @@ public class AudioMgr : Singleton<AudioMgr> {
             // 예외 처리
             return;
         }
-        AudioClip audioClip = audio.audioClip;
-
-        audioSource.clip = audioClip;
+        audioSource.clip = audio.audioClip;
 
         // One source plays one clip at a time, so a sound still playing on it is cut off and
         // restarted.

@@ -33,7 +33,7 @@ public class Locker : LockableObj
             
             if(lockerAnimator != null)
             {
-                GetComponent<Animator>().SetTrigger("LockerOpen");
+                lockerAnimator.SetTrigger("LockerOpen");
             }            
         }
         

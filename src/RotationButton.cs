@@ -21,10 +21,10 @@ public class RotationButton : MonoBehaviour, IPointerClickHandler
             // currentNum only grows, and the modulo wraps it back, so with three values clicks
             // show index 1, 2, 0, 1 and so on.
             currentNum++;
-            text.text = rotationValue[currentNum % rotationValue.Length] + "";
+            text.text = rotationValue[currentNum % rotationValue.Length];
             // buttonNum picks the slot in the lock's inputValues, so each button needs its own
             // index within that array.
-            rotationLock.InputValue(buttonNum, rotationValue[currentNum % rotationValue.Length] + "");
+            rotationLock.InputValue(buttonNum, rotationValue[currentNum % rotationValue.Length]);
         }
     }
 }
