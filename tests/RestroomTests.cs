@@ -66,7 +66,7 @@ public class RestroomTests : GameTest
         lg.fadeOutLadderGameAnimator = A("Fade"); lg.tile = Off(N("Tile", 4, 0, true)); board = N("LadderGameBoard", 4, 3, true);
     }
 
-    [Fact] public void J51_LadderGame()
+    [Fact] public void LadderPieceAndButtonsOpenDoorAndGiveTile()
     {
         Open(Ladder); Use(U.pieceOfLadderBoard);
         Assert.True(pm.available && U.inputPieceOfLadderBoard && !Has(U.pieceOfLadderBoard));
@@ -103,7 +103,7 @@ public class RestroomTests : GameTest
         tt.tile1 = N("Tile1", on: false); tt.tile2 = N("Tile2", on: false); tt.driver = Off(N("Driver", 4, 0, true, false));
     }
 
-    [Fact] public void J52_FloorTiles()
+    [Fact] public void BothTilesAndCodeOpenFloorAndGiveDriver()
     {
         Open(Floor); Use(U.pieceOfToiletTile); Use(U.pieceOfToiletTile2);
         Assert.True(lk.available && tt.tile1.activeSelf && tt.tile2.activeSelf && !Has(U.pieceOfToiletTile2));
@@ -135,7 +135,7 @@ public class RestroomTests : GameTest
         tq.doorAnimator = A("Door"); tq.objectAnimator = A("Obj"); tq.coinAnimator = A("CoinA"); tq.bugAnimator = A("Bug");
     }
 
-    [Fact] public void J53_TileQuiz()
+    [Fact] public void TileQuizWrongAnswerCostsChanceAndRightOneGivesCoinAndTile()
     {
         Open(Quiz); Press(qb[0], qb[1], qb[2]);
         Assert.True(tq.opportunity == 2 && On(hit, "Hit") && !U.tileQuizIsOpen);
@@ -184,7 +184,7 @@ public class RestroomTests : GameTest
     }
     void Dial() { for (int i = 0; i < 2; i++) nb[0].UpButtonClick(); for (int i = 0; i < 4; i++) nb[1].UpButtonClick(); }
 
-    [Fact] public void J54_RomanNumerals()
+    [Fact] public void RomanDialOpensDoorAndScrewDriverOpensBoard()
     {
         Open(Roman); Dial();
         Assert.True(U.romanIsUnlock && On(rq.doorAnimator, "IsOpen") && On(rq.romanAnimator, "FadeOut"));
@@ -215,7 +215,7 @@ public class RestroomTests : GameTest
     ToiletMopTile mt; GameObject blood;
     void MopTile() { mt = C<ToiletMopTile>("MopTile"); mt.cam = cam; mt.dialogueMgr = dialogue; mt.bugAnimator = A("Bug"); mt.mopAnimator = A("MopA"); blood = N("Blood", 4, 0, true); }
 
-    [Fact] public void J55_StainedTile()
+    [Fact] public void MopCleansStainedTile()
     {
         Open(MopTile); Click(blood);
         Assert.True(Said("화장실,얼룩진 타일"));
@@ -250,7 +250,7 @@ public class RestroomTests : GameTest
         vm.coinAnimationClip = new AnimationClip { length = 0.5f }; vm.key = N("Key", 4, 0, true);
     }
 
-    [Fact] public void J56_VendingMachine()
+    [Fact] public void CoinPowersVendingMachineAndNumberDropsKey()
     {
         Open(Vending); Use(U.coin);
         Assert.True(ObscuredPrefs.GetBool("VendingMachineOperation") && !Has(U.coin) && On(vm.coinAnimator, "InputCoin") && Said("저장할 때"));
@@ -295,7 +295,7 @@ public class RestroomTests : GameTest
         MouseUp(); Frame();
     }
 
-    [Fact] public void J57_Sink()
+    [Fact] public void SprayedSinkRunsBloodFillsBucketAndBreaksMirrorOnce()
     {
         Open(SinkB); Use(U.spray);
         Assert.True(U.useSpray && sk.spray.activeSelf && !Has(U.spray));
@@ -330,7 +330,7 @@ public class RestroomTests : GameTest
         tl.key = N("Key", 6, 0, true); tl.toiletAnimator = A("ToiletA");
     }
 
-    [Fact] public void J58_Toilet()
+    [Fact] public void FilledBucketPouredRaisesKey()
     {
         Open(() => { U.rightUnLock = true; player.bag.AddItem(U.FillBucket); ToiletB(); });
         Assert.Equal("Full", tl.bucket.sprite.name);
@@ -364,7 +364,7 @@ public class RestroomTests : GameTest
         tg.ghost = N("Ghost", 4, 0, true); tg.key = N("Key", 7, 0, true);
     }
 
-    [Fact] public void J59_ToiletGhost()
+    [Fact] public void ThreeHitsDropKeyAndSixTapsLoadGhost4()
     {
         Open(GhostB);
         for (int i = 0; i < 3; i++) { Click(tg.ghost); Run(0.6f); }
@@ -404,7 +404,7 @@ public class RestroomTests : GameTest
     }
     void Num(params int[] ds) { foreach (int d in ds) Click(nums[d].gameObject); }
 
-    [Fact] public void J60_NumberLockLocker()
+    [Fact] public void PasswordOpensLockerAndGivesKeyOnce()
     {
         Open(LockerB); Click(lockObj);
         Assert.True(On(pw.lockerAnimator, "LockClick"));
